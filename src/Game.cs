@@ -24,13 +24,11 @@ namespace PristaniNaMesici {
         }
 
         public Response Check() {
-            // Doubles are interpolated with the current culture, so a comma decimal separator
-            // would reach the query string.
-            return GetResponse($"stav?id={Id}&doleva={L}&doprava={R}&nahoru={U}");
+            return GetResponse(FormattableString.Invariant($"stav?id={Id}&doleva={L}&doprava={R}&nahoru={U}"));
         }
 
         public Response CheckFast() {
-            return GetResponseFast($"stav?id={Id}&doleva={L}&doprava={R}&nahoru={U}");
+            return GetResponseFast(FormattableString.Invariant($"stav?id={Id}&doleva={L}&doprava={R}&nahoru={U}"));
         }
 
         public void SetMotors(double left, double right, double up) {
