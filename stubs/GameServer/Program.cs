@@ -50,7 +50,6 @@ namespace GameServer {
                     } else {
                         throw new ArgumentException("unknown path");
                     }
-                    context.Response.StatusCode = 200;
                 } catch (Exception e) {
                     context.Response.StatusCode = 400;
                     body = e.Message;
