@@ -42,7 +42,8 @@ namespace PristaniNaMesici {
                 var uri = $"http://{address}/{parameters}";
                 // Uses a new WebClient per call, because a WebClient cannot run two requests at
                 // once and the shared wc would throw if reused concurrently.
-                var result = new WebClient().DownloadString(uri);
+                using var client = new WebClient();
+                var result = client.DownloadString(uri);
                 return new Response(result);
             } catch (Exception e) {
                 // Any network failure becomes a finished result holding the message, which ends
