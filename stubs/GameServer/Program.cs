@@ -37,7 +37,7 @@ namespace GameServer {
                         if (!rounds.TryGetValue(id, out var r))
                             throw new ArgumentException($"unknown id {id}");
                         double doleva = Parse(query["doleva"]), doprava = Parse(query["doprava"]), nahoru = Parse(query["nahoru"]);
-                        r.VX += (doprava - doleva) * 1.0 * Dt;
+                        r.VX += (doprava - doleva) * Dt;
                         r.VY += (nahoru * 3.24 - 1.62) * Dt;
                         r.X += r.VX * Dt;
                         r.Y += r.VY * Dt;
